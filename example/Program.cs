@@ -87,13 +87,14 @@ class Program {
     while (!Engine.quit && (line = Console.ReadLine()) != null) {
       var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
       if (words.Length == 0) continue;
-      var o = words[0] == "touch" ? find(words.ElementAtOrDefault(1))
-        : words[0] == "duct" || words[0] == "rock" ? find("player") : null;
       switch (words[0]) {
         case "tap": Input.mouse = true; break;
-        case "touch": if (o != null) Input.touches.Add(new Touch { phase = TouchPhase.Began, position = o.transform.position }); break;
-        case "duct": o?.SendMessage("OnTriggerEnter"); break;
-        case "rock": o?.SendMessage("OnCollisionEnter"); break;
+        case "touch":
+          var o = find(words.ElementAtOrDefault(1));
+          if (o != null) Input.touches.Add(new Touch { phase = TouchPhase.Began, position = o.transform.position });
+          break;
+        case "duct": find("player")?.SendMessage("OnTriggerEnter"); break;
+        case "rock": find("player")?.SendMessage("OnCollisionEnter"); break;
         case "tilt": Input.acceleration = new Vector3(number(words), 0, 0); break;
         case "escape": Input.escape = true; break;
         case "wait": Engine.Run(number(words)); break;
