@@ -3,7 +3,15 @@ using UnityEngine;
 public class MmediaAdListener : MonoBehaviour {
   bool _debug = true;
 
+  private static bool _instanceFound = false;
+
   void Awake() {
+    // a scene loaded again brings another listener; keep only the first
+    if ( _instanceFound ) {
+      Destroy( gameObject );
+      return;
+    }
+    _instanceFound = true;
     DontDestroyOnLoad( this );   
     
     // Initialize AdLib

@@ -365,13 +365,15 @@ public class GameTests {
   [Fact]
   public void MmediaListener() {
     obj("mmedia").AddComponent<MmediaAdListener>();
-    Engine.levels[1] = () => { };
+    // loading the title again brings a second listener
+    Engine.levels[1] = () => obj("mmedia2").AddComponent<MmediaAdListener>();
     Application.LoadLevel(1);
     Engine.Frame();
+    Assert.Contains("mmedia2 destroyed", log);
     MmediaAd.Instance().LoadInterstitialAd(true);
     MmediaAd.Instance().ShowInterstitialAd();
-    Assert.Contains("MmediaAdListener - OnReceiveAdInterstitial() Fired.", log);
-    Assert.Contains("MmediaAdListener - OnPresentScreenInterstitial() Fired.", log);
-    Assert.Contains("MmediaAdListener - OnDismissScreenInterstitial() Fired.", log);
+    Assert.Equal(1, count("MmediaAdListener - OnReceiveAdInterstitial() Fired."));
+    Assert.Equal(1, count("MmediaAdListener - OnPresentScreenInterstitial() Fired."));
+    Assert.Equal(1, count("MmediaAdListener - OnDismissScreenInterstitial() Fired."));
   }
 }
